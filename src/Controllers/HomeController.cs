@@ -8,7 +8,7 @@ using term.Models;
 namespace term.Controllers {
     public class HomeController : Controller {
         DataClasses1DataContext db = new DataClasses1DataContext();
-        private HomeRepository obj;
+        private HomeRepository obj = new HomeRepository();
         public ActionResult Index() {
             return View();
         }
@@ -85,7 +85,7 @@ namespace term.Controllers {
             {
                 message = "Username or email Already in use........";
                 ViewBag.print = message;
-                return View("createAccount");
+                return View("CreateAccount");
             }
             else {
                 user = u;
@@ -174,7 +174,7 @@ namespace term.Controllers {
             if (user != null) {
                 message = "Username or email Already in use........";
                 ViewBag.print = message;
-                return View("createAccount");
+                return View("CreateAccount");
             }
             db.Users.InsertOnSubmit(u);
             db.SubmitChanges();
