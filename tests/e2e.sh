@@ -62,6 +62,9 @@ check "wrong password goes home" [ "$(to Home/LogIn -d 'Name=ann&Password=nope')
 as nobody
 check "no session: User/Index goes to the log-in form" [ "$(to User/Index)" = "$B/Home/Admin" ]
 check "no session: AdminPanel/Index goes to the log-in form" [ "$(to AdminPanel/Index)" = "$B/Home/Admin" ]
+as ann
+check "a user's session: AdminPanel/Index goes to the log-in form" [ "$(to AdminPanel/Index)" = "$B/Home/Admin" ]
+check "a user's session: AdminPanel/Users goes to the log-in form" [ "$(to AdminPanel/Users)" = "$B/Home/Admin" ]
 
 as ann
 shoes=$(get User/getItem2/2)
@@ -79,8 +82,15 @@ head -c 40000 /dev/urandom > $tmp/hat.png
 n=$(( $(sql "select count(*) from Items") + 1 ))
 get AdminPanel/Type > /dev/null
 to AdminPanel/shoes > /dev/null
+as admin2
+to Home/LogIn -d 'Name=admin&Password=admin' > /dev/null
+to AdminPanel/dress > /dev/null
+as admin
 to AdminPanel/Submit -d 'Name=Hat&Price=30' > /dev/null
 to AdminPanel/saveprofile -F file=@$tmp/hat.png > /dev/null
+echo notes > $tmp/notes.html
+to AdminPanel/saveprofile -F file=@$tmp/notes.html > /dev/null
+check "a file that is no picture is not saved" [ ! -e src/Content/Items/img$n.html ]
 check "add shows the pending item and picture" has "img$n.png" "$(get AdminPanel/Add)"
 check "add returns to Type" [ "$(to AdminPanel/AddToDb)" = "$B/AdminPanel/Type" ]
 check "added item is stored as a shoe with its picture" [ "$(sql "select Price, Type, Picture from Items where Name = 'Hat'")" = "30|2|img$n.png" ]

@@ -12,11 +12,12 @@ namespace term.Controllers {
         // Controller for admin
 
         private IAdminRepository inter = new AdminRepository();
-        static int type;
+        int type { get { return (Session["ItemType"] as int?) ?? 0; } set { Session["ItemType"] = value; } }
+        static readonly string[] pictureTypes = { ".jpg", ".jpeg", ".png", ".gif", ".bmp" };
         // GET: AdminPanel
         public ActionResult Index() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             return View();
@@ -24,7 +25,7 @@ namespace term.Controllers {
         // to load resources for dress item add view
         public ActionResult dress() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             type = 1;
@@ -33,7 +34,7 @@ namespace term.Controllers {
         // to load resources for shoes item add view
         public ActionResult shoes() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             type = 2;
@@ -42,7 +43,7 @@ namespace term.Controllers {
         // to load resources for jell item add view
         public ActionResult jell() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             type = 3;
@@ -51,7 +52,7 @@ namespace term.Controllers {
         //add information in db
         public ActionResult AddToDb() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             Item item = (Item)Session["Item"];
@@ -62,7 +63,7 @@ namespace term.Controllers {
         //submit information
         public ActionResult Submit(Item item) {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             System.Console.WriteLine(item.Price);
@@ -73,7 +74,7 @@ namespace term.Controllers {
         }
         public ActionResult Type() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             return View();
@@ -81,7 +82,7 @@ namespace term.Controllers {
         /*    Save uploaded item picture */
         public ActionResult saveprofile() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             string pathh = "~/Content/Items/";
@@ -91,7 +92,7 @@ namespace term.Controllers {
                 int counter = inter.totalPictures() + 1;
                 String extension;
                 extension = "img" + counter + ".";
-                if (file != null && file.ContentLength > 0) {
+                if (file != null && file.ContentLength > 0 && Array.IndexOf(pictureTypes, Path.GetExtension(file.FileName).ToLowerInvariant()) >= 0) {
                     String proof = Path.GetFileName(file.FileName);
                     String s1 = proof.ToString();
                     String[] str = s1.Split(new char[] { '.' });
@@ -106,7 +107,7 @@ namespace term.Controllers {
         //to add an item
         public ActionResult Add() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             return View();
@@ -114,7 +115,7 @@ namespace term.Controllers {
         //to know picture id 
         public ActionResult Picture() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             return View();
@@ -122,7 +123,7 @@ namespace term.Controllers {
         //to read form data
         public ActionResult form() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             return View();
@@ -131,7 +132,7 @@ namespace term.Controllers {
         // update options
         public ActionResult Update() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             return View(inter.getAllItems());
@@ -139,7 +140,7 @@ namespace term.Controllers {
         //get item to update
         public ActionResult getItem(int id) {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             Item item = inter.getItem(id);
@@ -148,7 +149,7 @@ namespace term.Controllers {
         //update db
         public ActionResult UpdateDb(Item i) {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             inter.update(i);
@@ -157,7 +158,7 @@ namespace term.Controllers {
         //delete options
         public ActionResult Delete() {
             User u = (User)Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             return View(inter.getAllItems());
@@ -165,7 +166,7 @@ namespace term.Controllers {
         //form to delete data
         public ActionResult deleteForm(int id) {
             User u = (User) Session["User"];
-            if (u == null) {
+            if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             inter.delete(id);
@@ -197,7 +198,7 @@ namespace term.Controllers {
             return RedirectToAction("Admin", "Home");
         }
         public ActionResult Users() {
-            if (Session["User"] == null) {
+            if (Session["User"] == null || ((User)Session["User"]).status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             int id = ((User)Session["user"]).Id;
@@ -205,7 +206,7 @@ namespace term.Controllers {
             return View(users);
         }
         public ActionResult DeleteUser(int id) {
-            if (Session["User"] == null) {
+            if (Session["User"] == null || ((User)Session["User"]).status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
             inter.deleteUser(id);

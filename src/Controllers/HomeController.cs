@@ -94,7 +94,7 @@ namespace term.Controllers {
                 return RedirectToAction("Index", "User");
             }
         }
-        private static string message;
+        private string message;
 
         //get dress data
         public ActionResult Dress() {

@@ -43,7 +43,7 @@ namespace term.Models
 
            try
            {
-             var f = db.Users.First(x =>  x.Email==u.Email||x.UserName==u.Email);
+             var f = db.Users.First(x =>  x.Email==u.Email||x.UserName==u.UserName);
              return f;
 
            }
