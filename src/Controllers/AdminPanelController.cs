@@ -85,21 +85,17 @@ namespace term.Controllers {
             if (u == null || u.status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
-            string pathh = "~/Content/Items/";
+            string picturesPath = "~/Content/Items/";
             if (Request.Files.Count > 0) {
                 HttpPostedFileBase file = Request.Files[0];
-                string file_name = file.FileName;
                 int counter = inter.totalPictures() + 1;
-                String extension;
-                extension = "img" + counter + ".";
+                String fileName = "img" + counter + ".";
                 if (file != null && file.ContentLength > 0 && Array.IndexOf(pictureTypes, Path.GetExtension(file.FileName).ToLowerInvariant()) >= 0) {
-                    String proof = Path.GetFileName(file.FileName);
-                    String s1 = proof.ToString();
-                    String[] str = s1.Split(new char[] { '.' });
-                    extension += str[str.Length - 1];
-                    String _path = Path.Combine(Server.MapPath(pathh), extension);
+                    String[] parts = Path.GetFileName(file.FileName).Split(new char[] { '.' });
+                    fileName += parts[parts.Length - 1];
+                    String _path = Path.Combine(Server.MapPath(picturesPath), fileName);
                     file.SaveAs(_path);
-                    Session["Image"] = extension;
+                    Session["Image"] = fileName;
                 }
             }
             return RedirectToAction("Add");
@@ -201,7 +197,7 @@ namespace term.Controllers {
             if (Session["User"] == null || ((User)Session["User"]).status != 1) {
                 return RedirectToAction("Admin", "Home");
             }
-            int id = ((User)Session["user"]).Id;
+            int id = ((User)Session["User"]).Id;
             List<User> users = inter.getUserList(id);
             return View(users);
         }
