@@ -176,17 +176,17 @@ namespace term.Controllers {
         //Admin result view for dress category
         public ActionResult DressAdmin() {
             Session["Type"] = 1;
-            return View(inter.getItem1(1));
+            return View(inter.getItemsOfType(1));
         }
         //Admin result view for Jewellery category
         public ActionResult JewelleryAdmin() {
             Session["Type"] = 3;
-            return View(inter.getItem1(3));
+            return View(inter.getItemsOfType(3));
         }
         //Admin result view for Shoe category
         public ActionResult ShoesAdmin() {
             Session["Type"] = 2;
-            return View(inter.getItem1(2));
+            return View(inter.getItemsOfType(2));
         }
         //to sign out form admin section
         public ActionResult SignOut() {

@@ -21,7 +21,7 @@ namespace term.Controllers {
             if (u == null) {
                 return RedirectToAction("Admin", "Home");
             }
-            return View(inter.getItem2(id));
+            return View(inter.getItemsOfType(id));
         }
         //one item
         public ActionResult getItem(int id) {

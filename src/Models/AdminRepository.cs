@@ -8,7 +8,7 @@ namespace term.Models {
             db.Items.InsertOnSubmit(obj);
             db.SubmitChanges();
         }
-        public List<Item> getItem1(int id) {
+        public List<Item> getItemsOfType(int id) {
             return db.Items.Where(x => x.Type == id).ToList();
         }
         public Item getItem(int id) {

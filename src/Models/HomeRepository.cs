@@ -14,7 +14,7 @@ namespace term.Models
            db.FeedBacks.InsertOnSubmit(obj);
            db.SubmitChanges();
        }
-       public List<Item> getItem(int id)
+       public List<Item> getItemsOfType(int id)
        {
            try
            {

@@ -6,7 +6,7 @@ namespace term.Models
     public interface IAdminRepository
     {
         void addItem(Item obj);
-        List<Item> getItem1(int id);
+        List<Item> getItemsOfType(int id);
         Item getItem(int id);
         int totalPictures();
         List<Item> getAllItems();

@@ -10,7 +10,7 @@ namespace term.Models
        
         void addComment(FeedBack obj);
         Item getItem(int id);
-        List<Item> getItem2(int id);
+        List<Item> getItemsOfType(int id);
         List<Item> getPrice(int price);
     }
     public class UserRepository:IUserRepository
@@ -29,7 +29,7 @@ namespace term.Models
             
           
         }
-        public List<Item> getItem2(int id)
+        public List<Item> getItemsOfType(int id)
         {
             try
             {
