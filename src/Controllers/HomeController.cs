@@ -8,7 +8,7 @@ using term.Models;
 namespace term.Controllers {
     public class HomeController : Controller {
         DataClasses1DataContext db = new DataClasses1DataContext();
-        private HomeRepository obj = new HomeRepository();
+        private HomeRepository repository = new HomeRepository();
         public ActionResult Index() {
             return View();
         }
@@ -41,8 +41,7 @@ namespace term.Controllers {
 
             User user = null;
             try {
-                List<User> users = new List<User>();
-                users = db.Users.ToList();
+                List<User> users = db.Users.ToList();
                 foreach (User item in users) {
                     if (item.UserName.Equals(u.Name) && item.Password.Equals(u.Password)) {
                         user = item;
@@ -74,7 +73,7 @@ namespace term.Controllers {
         //get data from home page
         public ActionResult HomePage(User u) {
             u.status = 0;
-            User user = new User();
+            User user;
             try {
                 user = db.Users.First(x => (x.Email == u.Email) || (x.UserName == u.UserName));
             }
@@ -90,7 +89,7 @@ namespace term.Controllers {
             else {
                 user = u;
                 message = null;
-                Session["User"] = obj.AddUser(user);
+                Session["User"] = repository.AddUser(user);
                 return RedirectToAction("Index", "User");
             }
         }
@@ -109,7 +108,7 @@ namespace term.Controllers {
             }
             return View(m);
         }
-        //get jelly data
+        //get jewellery data
         public ActionResult Jewellery() {
             Session["Type"] = 3;
             int id = 3;
@@ -149,7 +148,6 @@ namespace term.Controllers {
         //check username and show it
         public JsonResult CheckUserName() {
             string userName = Request["UserName"];
-            DataClasses1DataContext db = new DataClasses1DataContext();
             try {
                 User user = db.Users.First(x => x.UserName.Equals(userName));
                 return Json(true, JsonRequestBehavior.AllowGet);
@@ -163,7 +161,7 @@ namespace term.Controllers {
         //to exit createAccount page
         public ActionResult ExitUser(User u) {
             u.status = 0;
-            User user = new User();
+            User user;
             try
             {
                 user = db.Users.First(x => (x.Email == u.Email) || (x.UserName == u.UserName));

@@ -56,8 +56,7 @@ namespace term.Models
        {
            try
            {
-               var allUsers = new List<User>();
-               allUsers = db.Users.ToList();
+               var allUsers = db.Users.ToList();
 
                foreach (User p in allUsers)
                {
